@@ -693,6 +693,7 @@ public class CarParkGameRule : MonoBehaviour
     public void OnNextLevel()
     {
         StorePosition();
+        TimeManager.scale = 1;
         // After the last level there is no next level data, so the game returns to the cover
         // scene.
         if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)

@@ -1,0 +1,9 @@
+using UnityEngine.SceneManagement;
+
+public class ChangeScene
+{
+    public static void StartChange(string scene)
+    {
+        SceneManager.LoadScene(scene);
+    }
+}

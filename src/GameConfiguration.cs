@@ -1,0 +1,7 @@
+public class GameConfiguration
+{
+    public static bool isFreeMode()
+    {
+        return ModeInfo.GetSington().IsInFreeMode();
+    }
+}
