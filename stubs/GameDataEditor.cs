@@ -47,7 +47,7 @@ namespace GameDataEditor
         public static bool TryGetCustom<T>(this Dictionary<string, object> dict, string key, out T value) where T : IGDEData, new()
         {
             value = null;
-            if (dict == null || !dict.TryGetValue(key, out var raw))
+            if (!dict.TryGetValue(key, out var raw))
             {
                 return false;
             }

@@ -72,10 +72,6 @@ namespace DG.Tweening
         }
     }
 
-    public class Tweener : Tween
-    {
-    }
-
     public static class DOVirtual
     {
         public static Tween DelayedCall(float delay, TweenCallback callback, bool ignoreTimeScale = true)
