@@ -37,6 +37,7 @@ namespace UnityEngine
                 {
                     Destroy(child.gameObject);
                 }
+                g.transform.SetParent(null, true);
                 Host.scene.Remove(g);
                 foreach (var c in g.components.ToArray())
                 {
