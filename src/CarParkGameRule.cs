@@ -575,8 +575,8 @@ public class CarParkGameRule : MonoBehaviour
             bonue = (starCount-Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars)* Main.Sington().GetNowLevelData(level).money;
             Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars = starCount;
         }
-        // The next level is unlocked on every win, whatever the star count.
-        Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1).isunlcok = true;
+        // The next level, where there is one, is unlocked on every win, whatever the star count.
+        Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1)?.isunlcok = true;
         uiCtrl.SetWinInfo(bonue, (int)time * Main.Sington().GetNowLevelData(level).exmoney, "x"+getnewstart+",x" + Main.Sington().GetNowLevelData(level).money, "x"+(int)time + ",x" + Main.Sington().GetNowLevelData(level).exmoney,NodeCalculate.GetInstance.currnum*400);
         // The total is star bonus + whole seconds left * exmoney + currnum * 400. For example,
         // bonue 200, time 45.7 (cast to 45), exmoney 10 and currnum 2 give 200 + 450 + 800 = 1450.

@@ -53,6 +53,7 @@ public class DancePeople : MonoBehaviour
         }
         else
         {
+            nowPoint = 0;
             transform.position = new Vector3(walkPoints[0].position.x, transform.position.y, walkPoints[0].position.z);
             RaycastHit hit;
             if (Physics.Raycast(transform.position, -transform.up, out hit))
@@ -248,7 +249,7 @@ public class DancePeople : MonoBehaviour
 
         // 打招呼发声 
        
-        if (helloAudio != null)
+        if (helloAudio != null && helloAudio.Length > 0)
         {
            // The int overload of Random.Range excludes its maximum, so every entry can be chosen.
            string  temp = helloAudio[UnityEngine.Random.Range(0, helloAudio.Length)];
@@ -259,7 +260,7 @@ public class DancePeople : MonoBehaviour
     public float walkTime;
     public void PlayByeAudio()
     {
-        if (byeAudio != null)
+        if (byeAudio != null && byeAudio.Length > 0)
         {
             string temp = byeAudio[UnityEngine.Random.Range(0, byeAudio.Length)];
             DarkTonic.MasterAudio.MasterAudio.PlaySound(temp);

@@ -100,7 +100,7 @@ public class Garage : SDKComponent
 
         if (upgradeReward != null)
         {
-            // A finished reward ad raises the current car by exactly one level.
+            // A finished reward ad raises the current car below level 5 by exactly one level.
             upgradeReward.finishWatchAdAction = SuccessFullyUpgradeCars;
             upgradeReward.availableActionButton = OnClickWatchVideo;
         }
@@ -139,6 +139,10 @@ public class Garage : SDKComponent
 
     private void SuccessFullyUpgradeCars()
     {
+        if (GetNowCar().nowLevel >= 5)
+        {
+            return;
+        }
         GetNowCar().nowLevel++;
         DarkTonic.MasterAudio.MasterAudio.PlaySound("WheelUpdate");
         FreashPage();

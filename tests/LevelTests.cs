@@ -239,6 +239,14 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void WinningTheLastLevelStillPays()
+    {
+        User.nowlevel = 3;
+        Win(10);
+        Assert.Equal(500 + 200 + 150 + 400, User.money);
+    }
+
+    [Fact]
     public void I10_TheExtraRewardPaysTheTimeAndGoodsPartAgain()
     {
         var rule = Win(45.7f);
@@ -298,9 +306,11 @@ public class LevelTests : GameTest
         rule.OnReset();
         Run(0.1f);
         Assert.Equal("ingame", Application.loadedLevelName);
+        Time.timeScale = 0;
         rule.OnNextLevel();
         Run(0.1f);
         Assert.Equal("Garage", Application.loadedLevelName);
+        Assert.Equal(1, Time.timeScale);
         Assert.Equal(2, User.nowlevel);
         rule.OnNextLevel();
         Run(0.1f);

@@ -77,6 +77,10 @@ public class PassengerTests : GameTest
         Assert.Equal("IdleStand", people.GetComponent<Animator>().state);
         Assert.True(Vector3.Distance(points[2].position, people.transform.position) < 0.05f);
         Assert.Equal(90, people.transform.eulerAngles.y, 1);
+        people.transform.position = new Vector3(-5, 1, 0);
+        people.WalkToTarget(Points());
+        Run(3.5f);
+        Assert.True(Vector3.Distance(points[2].position, people.transform.position) < 0.05f);
     }
 
     [Fact]
@@ -104,5 +108,9 @@ public class PassengerTests : GameTest
         people.PlayByeAudio();
         Assert.Equal("HandUp", people.GetComponent<Animator>().state);
         Assert.Equal(new[] { "Hello", "Bye" }, MasterAudio.sounds);
+        people.helloAudio = people.byeAudio = new string[0];
+        people.HandUp();
+        people.PlayByeAudio();
+        Assert.Equal(2, MasterAudio.sounds.Count);
     }
 }
