@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 Scenes.Setup();
-var user = Main.Sington().GetUserData();
+var user = Main.Singleton().GetUserData();
 void Frames(float seconds)
 {
     for (float t = 0; t < seconds; t += 0.1f)
@@ -47,7 +47,7 @@ Frames(1);
 rule.userCar.transform.position = new Vector3(0, 0, 40);
 Frames(4);
 Console.WriteLine($"Win: stars {rule.uiCtrl.starText.text}, time {rule.uiCtrl.timeText.text}, goods {rule.uiCtrl.goodsText.text}, " +
-    $"total {rule.uiCtrl.totalMoneyText.text}, coins {user.money}, level 2 unlocked {Main.Sington().GetNowLevelData(2).isunlcok}");
+    $"total {rule.uiCtrl.totalMoneyText.text}, coins {user.money}, level 2 unlocked {Main.Singleton().GetNowLevelData(2).isunlcok}");
 
 rule.OnNextLevel();
 Frames(0.5f);

@@ -13,7 +13,7 @@ public static class Scenes
 
     public static void Setup()
     {
-        foreach (var key in Main.Sington().GetKeysBySchema("Car"))
+        foreach (var key in Main.Singleton().GetKeysBySchema("Car"))
         {
             var car = new GameObject(key);
             car.AddComponent<RCCCarControllerV2>();

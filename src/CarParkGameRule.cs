@@ -61,7 +61,7 @@ public class CarParkGameRule : MonoBehaviour
 
     void Awake()
     {
-        level = Main.Sington().GetUserData().nowlevel;
+        level = Main.Singleton().GetUserData().nowlevel;
         single = this;
         SDKManager.Instance().ShowInterstitialAds(SDKManager.InterstitialAdsType.InterstitialHouseAd);
         SetMode();
@@ -90,7 +90,7 @@ public class CarParkGameRule : MonoBehaviour
     public void SetMode()
     {
         // Free mode turns off the countdown, so the level cannot time out.
-        if (ModeInfo.GetSington().IsInFreeMode())
+        if (ModeInfo.GetSingleton().IsInFreeMode())
         {
             isFreeMode = true;
             freeModeShow.SetActive(true);
@@ -110,9 +110,9 @@ public class CarParkGameRule : MonoBehaviour
     {
         // The tip stays hidden once free mode has been entered, because the stored flag is then
         // non-zero.
-        if (ModeInfo.GetSington().UnlockFreeMode())
+        if (ModeInfo.GetSingleton().UnlockFreeMode())
         {
-            if (PlayerPrefs.GetInt(ModeInfo.GetSington().HaveEnteredFreeMode) == 0)
+            if (PlayerPrefs.GetInt(ModeInfo.GetSingleton().HaveEnteredFreeMode) == 0)
             {
                 freeModeUnLockTip.SetActive(true);
             }
@@ -131,13 +131,13 @@ public class CarParkGameRule : MonoBehaviour
         NotificationCenter.DefaultCenter.AddObserver(this, "MissionComplete");
         if (!isFreeMode)
         {
-            ingameMission.InitData(Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel));
-            GameObject Car = (GameObject)Instantiate(Resources.Load("Bus/" + Main.Sington().GetUserData().nowcar));
+            ingameMission.InitData(Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel));
+            GameObject Car = (GameObject)Instantiate(Resources.Load("Bus/" + Main.Singleton().GetUserData().nowcar));
             userCar = Car.GetComponent<RCCCarControllerV2>();
             if (!EditorLevel)
             {
-                Instantiate(Resources.Load("Level/Level" + (Main.Sington().GetUserData().nowlevel)));
-                time = Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).Time;
+                Instantiate(Resources.Load("Level/Level" + (Main.Singleton().GetUserData().nowlevel)));
+                time = Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel).Time;
             }
             else
             {
@@ -147,25 +147,25 @@ public class CarParkGameRule : MonoBehaviour
         else {
             time = 1000;
             decreaseTime = false;
-            GameObject Car = (GameObject)Instantiate(Resources.Load("Bus/" + Main.Sington().GetUserData().nowcar));
+            GameObject Car = (GameObject)Instantiate(Resources.Load("Bus/" + Main.Singleton().GetUserData().nowcar));
             userCar = Car.GetComponent<RCCCarControllerV2>();
             // The first free-mode entry builds the free-mode level and stores the spawn pose. This
             // persisted flag makes every later entry restore the saved pose instead of spawning
             // the level again.
             if (PlayerPrefs.GetInt("FristTimeFreeModeEnterGame",0) == 0)
             {
-                ingameMission.InitData(Main.Sington().GetNowLevelData(1));
+                ingameMission.InitData(Main.Singleton().GetNowLevelData(1));
                 Instantiate(Resources.Load("Level/Level_FreeMode"));
                 PlayerPrefs.SetInt("FristTimeFreeModeEnterGame",1);
-                ModeInfo.GetSington().StoreCarPosition(userCar.transform.position, userCar.transform.eulerAngles);
+                ModeInfo.GetSingleton().StoreCarPosition(userCar.transform.position, userCar.transform.eulerAngles);
             }
             else
             {
                 // The car is placed 3 units above the stored point and left to settle.
                 // OnResetPosition uses the same offset.
-                Vector3 tempVector =  new Vector3(ModeInfo.GetSington().oldCarPosition().x,ModeInfo.GetSington().oldCarPosition().y+3,ModeInfo.GetSington().oldCarPosition().z);
+                Vector3 tempVector =  new Vector3(ModeInfo.GetSingleton().oldCarPosition().x,ModeInfo.GetSingleton().oldCarPosition().y+3,ModeInfo.GetSingleton().oldCarPosition().z);
                 userCar.transform.position = tempVector;
-                userCar.transform.eulerAngles = ModeInfo.GetSington().oldCarAngle();
+                userCar.transform.eulerAngles = ModeInfo.GetSingleton().oldCarAngle();
             }
             // The controller is enabled after 0.5 s, so the car does not respond to input until
             // then.
@@ -216,7 +216,7 @@ public class CarParkGameRule : MonoBehaviour
 
     public void StorePosition()
     {
-        ModeInfo.GetSington().StoreCarPosition(trafficSystem.oldCarPosition,trafficSystem.oldCarAngle);
+        ModeInfo.GetSingleton().StoreCarPosition(trafficSystem.oldCarPosition,trafficSystem.oldCarAngle);
     }
         /// <summary>
         /// 更改位置
@@ -270,9 +270,9 @@ public class CarParkGameRule : MonoBehaviour
 
     IEnumerator DetactTime()
     {
-        s1Time = Main.Sington().GetNowLevelData( Main.Sington().GetUserData().nowlevel).g1st;
-        s2Time = Main.Sington().GetNowLevelData( Main.Sington().GetUserData().nowlevel).g2st;
-        s3Time = Main.Sington().GetNowLevelData( Main.Sington().GetUserData().nowlevel).g3st;
+        s1Time = Main.Singleton().GetNowLevelData( Main.Singleton().GetUserData().nowlevel).g1st;
+        s2Time = Main.Singleton().GetNowLevelData( Main.Singleton().GetUserData().nowlevel).g2st;
+        s3Time = Main.Singleton().GetNowLevelData( Main.Singleton().GetUserData().nowlevel).g3st;
         uiCtrl.bestTime.text = uiCtrl.GetTimeString(s3Time);
         // Each wait starts only after the previous one ends, so the best-time stars are hidden in
         // the order 3, 2, 1 as the remaining time drops past g3st, g2st and g1st. A threshold
@@ -383,7 +383,7 @@ public class CarParkGameRule : MonoBehaviour
             {
                 // While fuel is at or below zero in free mode, velocity is zeroed every frame. The
                 // Rigidbody is looked up once and cached.
-                if (Main.Sington().GetUserData().gameOil <=0 )
+                if (Main.Singleton().GetUserData().gameOil <=0 )
                 {
                     if (userCarRigidbody == null)
                     {
@@ -540,7 +540,7 @@ public class CarParkGameRule : MonoBehaviour
 
         int starCount = 0;
         GameDataEditor.GDELevelDataData nowLevel =
-            Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel);
+            Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel);
         float showStarFlyTime = 1;
         // Stars come from the time left at the finish. With g2st 30, g3st 60 and time 45, Star1
         // and Star2 show and starCount is 2. Each shown star adds 0.3 s before the win menu
@@ -552,14 +552,14 @@ public class CarParkGameRule : MonoBehaviour
             ++starCount;
             nowLevel.mission1Completed = true;
         }
-        if (time > Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).g2st)
+        if (time > Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel).g2st)
         {
             UITween.ShowTween("Star2");
             showStarFlyTime += 0.3f;
             ++starCount;
             nowLevel.mission2Completed = true;
         }
-        if (time > Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).g3st)
+        if (time > Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel).g3st)
         {
             UITween.ShowTween("Star3");
             showStarFlyTime += 0.3f;
@@ -569,19 +569,19 @@ public class CarParkGameRule : MonoBehaviour
         // Star money is paid only for stars beyond the stored best. With a stored 1 and a new 3,
         // getnewstart is 2 and bonue is 2 * money. When the best is not improved, both keep their
         // field values, which are 0 on a fresh instance.
-        if (starCount >Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars)
+        if (starCount >Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel).nowStars)
         {
-            getnewstart = starCount - Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars;
-            bonue = (starCount-Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars)* Main.Sington().GetNowLevelData(level).money;
-            Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel).nowStars = starCount;
+            getnewstart = starCount - Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel).nowStars;
+            bonue = (starCount-Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel).nowStars)* Main.Singleton().GetNowLevelData(level).money;
+            Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel).nowStars = starCount;
         }
         // The next level, where there is one, is unlocked on every win, whatever the star count.
-        Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1)?.isunlcok = true;
-        uiCtrl.SetWinInfo(bonue, (int)time * Main.Sington().GetNowLevelData(level).exmoney, "x"+getnewstart+",x" + Main.Sington().GetNowLevelData(level).money, "x"+(int)time + ",x" + Main.Sington().GetNowLevelData(level).exmoney,NodeCalculate.GetInstance.currnum*400);
+        Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel + 1)?.isunlcok = true;
+        uiCtrl.SetWinInfo(bonue, (int)time * Main.Singleton().GetNowLevelData(level).exmoney, "x"+getnewstart+",x" + Main.Singleton().GetNowLevelData(level).money, "x"+(int)time + ",x" + Main.Singleton().GetNowLevelData(level).exmoney,NodeCalculate.GetInstance.currnum*400);
         // The total is star bonus + whole seconds left * exmoney + currnum * 400. For example,
         // bonue 200, time 45.7 (cast to 45), exmoney 10 and currnum 2 give 200 + 450 + 800 = 1450.
         // The cast truncates toward zero.
-        Main.Sington().GetUserData().money += bonue + (int)time * Main.Sington().GetNowLevelData(level).exmoney+NodeCalculate.GetInstance.currnum*400;
+        Main.Singleton().GetUserData().money += bonue + (int)time * Main.Singleton().GetNowLevelData(level).exmoney+NodeCalculate.GetInstance.currnum*400;
 
         DOVirtual.DelayedCall(showStarFlyTime,()=>
         {
@@ -590,7 +590,7 @@ public class CarParkGameRule : MonoBehaviour
         uiCtrl.SetGoodInfo(NodeCalculate.GetInstance.currnum*400,  "x"+NodeCalculate.GetInstance.currnum.ToString()+",x400");
         // This holds only the time and goods part, without the star bonus.
         // SuccessGetAdditionRewoard pays it again through GetVideoRew.
-        bonusReward = (int)time * Main.Sington().GetNowLevelData(level).exmoney + NodeCalculate.GetInstance.currnum*400;
+        bonusReward = (int)time * Main.Singleton().GetNowLevelData(level).exmoney + NodeCalculate.GetInstance.currnum*400;
         FreshTip();
         
     }
@@ -621,7 +621,7 @@ public class CarParkGameRule : MonoBehaviour
             rewardButton.gameObject.SetActive(false);
         }
         GetVideoRew(bonusReward);
-        uiCtrl.SetWinInfo(bonue, (int)time * Main.Sington().GetNowLevelData(level).exmoney*1, "x" + getnewstart + ",x" + Main.Sington().GetNowLevelData(level).money, "x" + (int)time + ",x" + Main.Sington().GetNowLevelData(level).exmoney*1, NodeCalculate.GetInstance.currnum * 800);
+        uiCtrl.SetWinInfo(bonue, (int)time * Main.Singleton().GetNowLevelData(level).exmoney*1, "x" + getnewstart + ",x" + Main.Singleton().GetNowLevelData(level).money, "x" + (int)time + ",x" + Main.Singleton().GetNowLevelData(level).exmoney*1, NodeCalculate.GetInstance.currnum * 800);
         uiCtrl.SetGoodInfo(NodeCalculate.GetInstance.currnum * 800, "x" + NodeCalculate.GetInstance.currnum.ToString() + ",x800");
         RewordText.text = (NodeCalculate.GetInstance.currnum*800).ToString();
         RewordText.gameObject.SetActive(true);
@@ -633,7 +633,7 @@ public class CarParkGameRule : MonoBehaviour
 
     public void GetVideoRew( int count)
     {
-        Main.Sington().GetUserData().money += count;
+        Main.Singleton().GetUserData().money += count;
         DarkTonic.MasterAudio.MasterAudio.PlaySound("Buy");
     }
 
@@ -696,20 +696,20 @@ public class CarParkGameRule : MonoBehaviour
         TimeManager.scale = 1;
         // After the last level there is no next level data, so the game returns to the cover
         // scene.
-        if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel + 1) == null)
+        if (Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel + 1) == null)
         {
             Loading.LoadScene("Cover", "Loading");
             return;
         }
         // A next level in another scene goes through scene selection without advancing nowlevel.
         // Only a next level in the same scene advances it here.
-        if (Main.Sington().GetNowLevelData(Main.Sington().GetUserData().nowlevel+1).belongscene != Main.Sington().GetUserData().nowScene)
+        if (Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel+1).belongscene != Main.Singleton().GetUserData().nowScene)
         {
             Loading.LoadScene("SceneSelect", "Loading");
         }
         else
         {
-            Main.Sington().GetUserData().nowlevel++;
+            Main.Singleton().GetUserData().nowlevel++;
             Loading.LoadScene("Garage", "Loading");
         }
     }

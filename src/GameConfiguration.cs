@@ -2,6 +2,6 @@ public class GameConfiguration
 {
     public static bool isFreeMode()
     {
-        return ModeInfo.GetSington().IsInFreeMode();
+        return ModeInfo.GetSingleton().IsInFreeMode();
     }
 }

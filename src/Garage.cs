@@ -61,7 +61,7 @@ public class Garage : SDKComponent
         // below can already use it.
         garage = this;
         //加载车辆数据
-        var keys = Main.Sington().GetKeysBySchema("Car");
+        var keys = Main.Singleton().GetKeysBySchema("Car");
         // cars, carShows and the car list share one index order, taken from the schema keys.
         for (int i = 0; i < keys.Count; i++)
         {
@@ -80,7 +80,7 @@ public class Garage : SDKComponent
             carShows.Add(temp);
 
             // If the saved car key is not found, nowCar stays 0.
-            if (cars[i].Key == Main.Sington().GetUserData().nowcar)
+            if (cars[i].Key == Main.Singleton().GetUserData().nowcar)
             {
                 nowCar = i;
             }
@@ -160,7 +160,7 @@ public class Garage : SDKComponent
         {
            // The chosen car key is saved before leaving, so the next scene reads it from user
            // data.
-           Main.Sington().GetUserData().nowcar = GetNowCar().Key;
+           Main.Singleton().GetUserData().nowcar = GetNowCar().Key;
 
             // 自由模式则直接进入游戏
             if (GameConfiguration.isFreeMode())
@@ -357,9 +357,9 @@ public class Garage : SDKComponent
         {
             // Coins are deducted only when the balance covers the cost; otherwise the player is
             // offered the shop.
-            if (Main.Sington().GetUserData().money >= cars[nowCar].upDateMoney)
+            if (Main.Singleton().GetUserData().money >= cars[nowCar].upDateMoney)
             {
-                Main.Sington().GetUserData().money -= cars[nowCar].upDateMoney;
+                Main.Singleton().GetUserData().money -= cars[nowCar].upDateMoney;
                 cars[nowCar].nowLevel++;
                 FreashPage();
                 DarkTonic.MasterAudio.MasterAudio.PlaySound("WheelUpdate");
@@ -383,9 +383,9 @@ public class Garage : SDKComponent
     void BuyCarYes()
     {
 
-        if (Main.Sington().GetUserData().money >= cars[nowCar].money)
+        if (Main.Singleton().GetUserData().money >= cars[nowCar].money)
         {
-            Main.Sington().GetUserData().money -= cars[nowCar].money;
+            Main.Singleton().GetUserData().money -= cars[nowCar].money;
             cars[nowCar].isunlcok = true;
             carls.FreashCarData();
             FreashPage();
@@ -502,7 +502,7 @@ public class Garage : SDKComponent
         animoney.SetActive(true);
         UITween.ShowTween("animoney");
         // Coins are credited immediately; the popup is only visual.
-        Main.Sington().GetUserData().money += coins;
+        Main.Singleton().GetUserData().money += coins;
         DarkTonic.MasterAudio.MasterAudio.PlaySound("Buy");
         // Invoke calls the method by name, so hideAnimoney must keep that name.
         Invoke("hideAnimoney", 0.5f);

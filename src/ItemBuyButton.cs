@@ -141,7 +141,7 @@ public class ItemBuyButton : MonoBehaviour
 
             // data is replaced with the entry looked up by the same Key in the game data; the logs
             // compare the values before and after.
-            var item2 = GameDataEditor.DictionaryExtensions.TryGetCustom(Main.Sington().GetGameDate(), data.Key, out data);
+            var item2 = GameDataEditor.DictionaryExtensions.TryGetCustom(Main.Singleton().GetGameDate(), data.Key, out data);
 
             Debug.Log(data.Key + "->当前颜色数值:" + data.paintcolor.GetColor255());
             Debug.Log(data.Key + "->资源路径:" + data.resouce);
@@ -162,10 +162,10 @@ public class ItemBuyButton : MonoBehaviour
     void BuyYes()
     {
 
-        if (Main.Sington().GetUserData().money >= data.money)
+        if (Main.Singleton().GetUserData().money >= data.money)
         {
             // Coins are deducted only when they cover the price.
-            Main.Sington().GetUserData().money -= data.money;
+            Main.Singleton().GetUserData().money -= data.money;
 
             WatchBuyOk();
         }

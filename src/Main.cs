@@ -9,7 +9,7 @@ public class Main
 {
     static Main single;
 
-    public static Main Sington()
+    public static Main Singleton()
     {
         if (single == null)
         {

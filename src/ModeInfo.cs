@@ -9,7 +9,7 @@ public class ModeInfo
     public string HaveEnteredFreeMode = "HaveEnteredFreeMode";
     bool freeMode;
 
-    public static ModeInfo GetSington()
+    public static ModeInfo GetSingleton()
     {
         return single;
     }
@@ -22,7 +22,7 @@ public class ModeInfo
     // Free mode is unlocked once level 1 is won, which unlocks level 2.
     public bool UnlockFreeMode()
     {
-        return Main.Sington().GetNowLevelData(2).isunlcok;
+        return Main.Singleton().GetNowLevelData(2).isunlcok;
     }
 
     // The mode screen is not in the code: this chooses the mode, free only while it is unlocked.

@@ -18,13 +18,13 @@ public class GameTest
     {
         PlayerPrefs.DeleteAll();
         GDEDataManager.Init("gde_data");
-        ModeInfo.GetSington().SetFreeMode(false);
+        ModeInfo.GetSingleton().SetFreeMode(false);
         Time.timeScale = 1;
         SDKManager.Instance().interstitialsClosed = false;
         MasterAudio.sounds.Clear();
     }
 
-    protected static GDEUserDataData User { get { return Main.Sington().GetUserData(); } }
+    protected static GDEUserDataData User { get { return Main.Singleton().GetUserData(); } }
 
     protected static void Load(string scene)
     {

@@ -220,8 +220,8 @@ public class GarageTests : GameTest
         Assert.False(Shown("LevelSelect"));
         Assert.False(Shown("unlockbg"));
         Assert.True(levelObject.activeSelf);
-        Main.Sington().GetNowLevelData(2).isunlcok = true;
-        ModeInfo.GetSington().SetFreeMode(true);
+        Main.Singleton().GetNowLevelData(2).isunlcok = true;
+        ModeInfo.GetSingleton().SetFreeMode(true);
         garage.Play();
         Assert.Equal("Loading", Application.loadedLevelName);
         Run(0.1f);

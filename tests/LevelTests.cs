@@ -63,7 +63,7 @@ public class LevelTests : GameTest
         Run(1.1f);
         Assert.True(Shown("FailPanel"));
         Assert.Equal(0, Time.timeScale);
-        Assert.Equal(new Vector3(1, 0, 2), ModeInfo.GetSington().oldCarPosition());
+        Assert.Equal(new Vector3(1, 0, 2), ModeInfo.GetSingleton().oldCarPosition());
         Run(2);
         Assert.Single(MasterAudio.sounds.FindAll(s => s == "TimeOut"));
     }
@@ -90,8 +90,8 @@ public class LevelTests : GameTest
     [Fact]
     public void I4_FreeModeBuildsItsLevelOnceThenRestoresTheStoredPose()
     {
-        Main.Sington().GetNowLevelData(2).isunlcok = true;
-        ModeInfo.GetSington().SetFreeMode(true);
+        Main.Singleton().GetNowLevelData(2).isunlcok = true;
+        ModeInfo.GetSingleton().SetFreeMode(true);
         var rule = Play();
         Assert.True(rule.freeModeShow.activeSelf);
         Assert.Equal(1, rule.missionCount);
@@ -214,9 +214,9 @@ public class LevelTests : GameTest
         Assert.Null(MasterAudio.playlist);
         Run(2.1f);
         Assert.True(Shown("WinPanel") && Shown("Star1") && Shown("Star2") && Shown("Star3"));
-        Assert.Equal(3, Main.Sington().GetNowLevelData(1).nowStars);
-        Assert.True(Main.Sington().GetNowLevelData(1).mission3Completed);
-        Assert.True(Main.Sington().GetNowLevelData(2).isunlcok);
+        Assert.Equal(3, Main.Singleton().GetNowLevelData(1).nowStars);
+        Assert.True(Main.Singleton().GetNowLevelData(1).mission3Completed);
+        Assert.True(Main.Singleton().GetNowLevelData(2).isunlcok);
         Assert.Equal(500 + 300 + (int)rule.time * 10 + 400, User.money);
         Assert.Equal("x1,x400", rule.uiCtrl.goodsText.text);
         Assert.Equal(0, Time.timeScale);
@@ -228,11 +228,11 @@ public class LevelTests : GameTest
     [Fact]
     public void WinPaysStarMoneyOnlyBeyondTheStoredBestPlusWholeSecondsAndPoints()
     {
-        Main.Sington().GetNowLevelData(1).nowStars = 1;
+        Main.Singleton().GetNowLevelData(1).nowStars = 1;
         var rule = Win(45.7f);
         Assert.False(Shown("Star3"));
         Assert.True(Shown("Star2"));
-        Assert.Equal(2, Main.Sington().GetNowLevelData(1).nowStars);
+        Assert.Equal(2, Main.Singleton().GetNowLevelData(1).nowStars);
         Assert.Equal("x1,x100", rule.uiCtrl.starText.text);
         Assert.Equal("950", rule.uiCtrl.totalMoneyText.text);
         Assert.Equal(500 + 950, User.money);
