@@ -186,7 +186,7 @@ public class CarParkGameRule : MonoBehaviour
         // The level was instantiated synchronously earlier in Start, so its MissionPoint objects
         // are included in this count.
         missionCount = GameObject.FindGameObjectsWithTag("MissionPoint").Length;
-        StartCoroutine(DetactTime());
+        StartCoroutine(DetectTime());
         InvokeRepeating("FreashLookTarget",0.1f,1);
     }
 
@@ -268,7 +268,7 @@ public class CarParkGameRule : MonoBehaviour
         ShowOutSideOver();
     }
 
-    IEnumerator DetactTime()
+    IEnumerator DetectTime()
     {
         s1Time = Main.Singleton().GetNowLevelData( Main.Singleton().GetUserData().nowlevel).g1st;
         s2Time = Main.Singleton().GetNowLevelData( Main.Singleton().GetUserData().nowlevel).g2st;
@@ -297,7 +297,7 @@ public class CarParkGameRule : MonoBehaviour
         uiCtrl.bestTime.text = uiCtrl.GetTimeString(s1Time);
     }
     
-    public string PlayNextMuisc()
+    public string PlayNextMusic()
     {
         nowMuiscIndex++;
         // After the last track the index becomes -1. The next call raises it to 0 and restarts the
@@ -373,7 +373,7 @@ public class CarParkGameRule : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.A))
         {
 
-            PlayNextMuisc();
+            PlayNextMusic();
         }
 
         
@@ -656,14 +656,14 @@ public class CarParkGameRule : MonoBehaviour
     {
         ingameMission.OpenStar(index);
         uiCtrl.ShowMissionInfo(ingameMission.SucceedInfo(index),true);
-        ingameMission.FreashStars();
+        ingameMission.FreshStars();
     }
 
     public void FailInGameMission(int index)
     {
         ingameMission.CloseStar(index);
         uiCtrl.ShowMissionInfo(ingameMission.FailInfo(index),true);
-        ingameMission.FreashStars();
+        ingameMission.FreshStars();
     }
 
 

@@ -119,9 +119,9 @@ public class Garage : SDKComponent
             // depends on whether the current car is unlocked when the callback arrives, so nowCar
             // must not change while a purchase is pending.
             GetNowCar().isunlcok = true;
-            carls.FreashCarData();
-            FreashPage();
-            carls.DefaultOnCilic(nowCar);
+            carls.FreshCarData();
+            FreshPage();
+            carls.DefaultOnClick(nowCar);
 
             // 解锁成功关闭一次插屏广告
             SDKManager.Instance().CloseAdMobeInterstitialAllTheTime();
@@ -134,7 +134,7 @@ public class Garage : SDKComponent
             DarkTonic.MasterAudio.MasterAudio.PlaySound("WheelUpdate");
         }
 
-        FreashPage();
+        FreshPage();
     }
 
     private void SuccessFullyUpgradeCars()
@@ -145,7 +145,7 @@ public class Garage : SDKComponent
         }
         GetNowCar().nowLevel++;
         DarkTonic.MasterAudio.MasterAudio.PlaySound("WheelUpdate");
-        FreashPage();
+        FreshPage();
     }
 
     private void OnClickWatchVideo(RewardWatchAdButton target)
@@ -258,7 +258,7 @@ public class Garage : SDKComponent
 
 
 
-    public void FreashPage()
+    public void FreshPage()
     {
 
         // Only the current car's model stays visible.
@@ -295,8 +295,8 @@ public class Garage : SDKComponent
         }
 
         //刷新属性
-        paints.CreatList(cars[nowCar].paint_list);
-        wheels.CreatList(cars[nowCar].wheel_list);
+        paints.CreateList(cars[nowCar].paint_list);
+        wheels.CreateList(cars[nowCar].wheel_list);
 
         upgradeNeedMoney.text = string.Empty + GetNowCar().upDateMoney;
         // The level cap is 5. With speed 100, speedAdd 4 and level 2, the bar shows 108 out of
@@ -361,7 +361,7 @@ public class Garage : SDKComponent
             {
                 Main.Singleton().GetUserData().money -= cars[nowCar].upDateMoney;
                 cars[nowCar].nowLevel++;
-                FreashPage();
+                FreshPage();
                 DarkTonic.MasterAudio.MasterAudio.PlaySound("WheelUpdate");
             }
             else
@@ -387,9 +387,9 @@ public class Garage : SDKComponent
         {
             Main.Singleton().GetUserData().money -= cars[nowCar].money;
             cars[nowCar].isunlcok = true;
-            carls.FreashCarData();
-            FreashPage();
-            carls.DefaultOnCilic(nowCar);
+            carls.FreshCarData();
+            FreshPage();
+            carls.DefaultOnClick(nowCar);
             DarkTonic.MasterAudio.MasterAudio.PlaySound("Buy");
         }
         else
@@ -412,7 +412,7 @@ public class Garage : SDKComponent
         {
             nowCar = 0;
         }
-        FreashPage();
+        FreshPage();
     }
 
     public void OnRight()
@@ -422,7 +422,7 @@ public class Garage : SDKComponent
         {
             nowCar--;
         }
-        FreashPage();
+        FreshPage();
     }
 
 
@@ -437,7 +437,7 @@ public class Garage : SDKComponent
         }
 
         ChangeImage.ChangeImageState("Garage", "paint");
-        paints.DefaultOnCilic(cars[nowCar].nowpaint);
+        paints.DefaultOnClick(cars[nowCar].nowpaint);
 
     }
 
@@ -449,7 +449,7 @@ public class Garage : SDKComponent
         }
 
         ChangeImage.ChangeImageState("Garage", "wheel");
-        wheels.DefaultOnCilic(cars[nowCar].nowwheel);
+        wheels.DefaultOnClick(cars[nowCar].nowwheel);
     }
 
     //升级
@@ -469,7 +469,7 @@ public class Garage : SDKComponent
     public void CarClick()
     {
         ChangeImage.ChangeImageState("Garage", "car");
-        carls.DefaultOnCilic(nowCar);
+        carls.DefaultOnClick(nowCar);
     }
 
     public bool hasShowPaintNow = false;

@@ -18,7 +18,7 @@ public class InGameMission : MonoBehaviour
     public void InitData(GDELevelDataData level)
     {
         starOpen = new[] { level.mission1Completed, level.mission2Completed, level.mission3Completed };
-        FreashStars();
+        FreshStars();
     }
 
     public void OpenStar(int index)
@@ -31,7 +31,7 @@ public class InGameMission : MonoBehaviour
         starOpen[index] = false;
     }
 
-    public void FreashStars()
+    public void FreshStars()
     {
         for (int i = 0; i < stars.Length; i++)
         {

@@ -73,7 +73,7 @@ public class ItemBuyButton : MonoBehaviour
                 {
                     Garage.garage.nowCar = nowIndex;
                     datalist.NowItemIndex = nowIndex;
-                    Garage.garage.FreashPage();
+                    Garage.garage.FreshPage();
                 }
             }
             else
@@ -94,9 +94,9 @@ public class ItemBuyButton : MonoBehaviour
                 {
                     Garage.garage.nowCar = nowIndex;
                     datalist.NowItemIndex = nowIndex;
-                    Garage.garage.FreashPage();
+                    Garage.garage.FreshPage();
 
-                    // This is set after FreashPage, so nowCar already points at this car. The coin
+                    // This is set after FreshPage, so nowCar already points at this car. The coin
                     // purchase (BuyCar) and the real-money success callback (BuySucceeded) both
                     // act on it.
                     buyUnlcokButton.SetRealMoneyButton(data.money.ToString(), Garage.garage.GetNowCar().buycarkeykey, Garage.garage.GetNowCar().buycarneedrealmoney.ToString(), Garage.garage.BuyCar, Garage.garage.BuySucceeded);
@@ -141,7 +141,7 @@ public class ItemBuyButton : MonoBehaviour
 
             // data is replaced with the entry looked up by the same Key in the game data; the logs
             // compare the values before and after.
-            var item2 = GameDataEditor.DictionaryExtensions.TryGetCustom(Main.Singleton().GetGameDate(), data.Key, out data);
+            var item2 = GameDataEditor.DictionaryExtensions.TryGetCustom(Main.Singleton().GetGameData(), data.Key, out data);
 
             Debug.Log(data.Key + "->当前颜色数值:" + data.paintcolor.GetColor255());
             Debug.Log(data.Key + "->资源路径:" + data.resouce);

@@ -14,7 +14,7 @@ public class ItemListCtrl : MonoBehaviour
     public int NowItemIndex = -1;
 
     // The old buttons are replaced.
-    public void CreatList(List<GDEItemData> items)
+    public void CreateList(List<GDEItemData> items)
     {
         foreach (var old in itemlist)
         {
@@ -37,7 +37,7 @@ public class ItemListCtrl : MonoBehaviour
     // A new car list selects none yet, so the first click on a car refreshes the page.
     public void CreateCarList(List<GDECarData> cars, int nowCar)
     {
-        CreatList(cars.ConvertAll(car => (GDEItemData)car));
+        CreateList(cars.ConvertAll(car => (GDEItemData)car));
         NowItemIndex = -1;
         CheckSelect(itemlist[nowCar]);
     }
@@ -50,17 +50,17 @@ public class ItemListCtrl : MonoBehaviour
         }
     }
 
-    public void DefaultOnCilic(int index)
+    public void DefaultOnClick(int index)
     {
         itemlist[index].OnClick(false);
     }
 
-    public void DefaultOnCilic(GDEItemData item)
+    public void DefaultOnClick(GDEItemData item)
     {
         itemlist.Find(button => button.data.Key == item.Key).OnClick(false);
     }
 
-    public void FreashCarData()
+    public void FreshCarData()
     {
         foreach (var item in itemlist)
         {

@@ -40,7 +40,7 @@ public class Main
         return GDEDataManager.DataDictionary.Where(p => (string)((Dictionary<string, object>)p.Value)["_gdeSchema"] == schema).Select(p => p.Key).ToList();
     }
 
-    public Dictionary<string, object> GetGameDate()
+    public Dictionary<string, object> GetGameData()
     {
         return GDEDataManager.DataDictionary;
     }
