@@ -44,8 +44,8 @@ public class CarParkGameRule : MonoBehaviour
     float s2Time;
     float s3Time;
     private int bonusReward = 1000;
-    private int bonue;
-    private int getnewstart;
+    private int bonus;
+    private int newStars;
     public UnityEngine.UI.Text RewordText;
 
     public string[] cameraList;
@@ -567,21 +567,21 @@ public class CarParkGameRule : MonoBehaviour
             nowLevel.mission3Completed = true;
         }
         // Star money is paid only for stars beyond the stored best. With a stored 1 and a new 3,
-        // getnewstart is 2 and bonue is 2 * money. When the best is not improved, both keep their
+        // newStars is 2 and bonus is 2 * money. When the best is not improved, both keep their
         // field values, which are 0 on a fresh instance.
         if (starCount >Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel).nowStars)
         {
-            getnewstart = starCount - Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel).nowStars;
-            bonue = (starCount-Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel).nowStars)* Main.Singleton().GetNowLevelData(level).money;
+            newStars = starCount - Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel).nowStars;
+            bonus = (starCount-Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel).nowStars)* Main.Singleton().GetNowLevelData(level).money;
             Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel).nowStars = starCount;
         }
         // The next level, where there is one, is unlocked on every win, whatever the star count.
         Main.Singleton().GetNowLevelData(Main.Singleton().GetUserData().nowlevel + 1)?.isunlcok = true;
-        uiCtrl.SetWinInfo(bonue, (int)time * Main.Singleton().GetNowLevelData(level).exmoney, "x"+getnewstart+",x" + Main.Singleton().GetNowLevelData(level).money, "x"+(int)time + ",x" + Main.Singleton().GetNowLevelData(level).exmoney,NodeCalculate.GetInstance.currnum*400);
+        uiCtrl.SetWinInfo(bonus, (int)time * Main.Singleton().GetNowLevelData(level).exmoney, "x"+newStars+",x" + Main.Singleton().GetNowLevelData(level).money, "x"+(int)time + ",x" + Main.Singleton().GetNowLevelData(level).exmoney,NodeCalculate.GetInstance.currnum*400);
         // The total is star bonus + whole seconds left * exmoney + currnum * 400. For example,
-        // bonue 200, time 45.7 (cast to 45), exmoney 10 and currnum 2 give 200 + 450 + 800 = 1450.
+        // bonus 200, time 45.7 (cast to 45), exmoney 10 and currnum 2 give 200 + 450 + 800 = 1450.
         // The cast truncates toward zero.
-        Main.Singleton().GetUserData().money += bonue + (int)time * Main.Singleton().GetNowLevelData(level).exmoney+NodeCalculate.GetInstance.currnum*400;
+        Main.Singleton().GetUserData().money += bonus + (int)time * Main.Singleton().GetNowLevelData(level).exmoney+NodeCalculate.GetInstance.currnum*400;
 
         DOVirtual.DelayedCall(showStarFlyTime,()=>
         {
@@ -621,7 +621,7 @@ public class CarParkGameRule : MonoBehaviour
             rewardButton.gameObject.SetActive(false);
         }
         GetVideoRew(bonusReward);
-        uiCtrl.SetWinInfo(bonue, (int)time * Main.Singleton().GetNowLevelData(level).exmoney*1, "x" + getnewstart + ",x" + Main.Singleton().GetNowLevelData(level).money, "x" + (int)time + ",x" + Main.Singleton().GetNowLevelData(level).exmoney*1, NodeCalculate.GetInstance.currnum * 800);
+        uiCtrl.SetWinInfo(bonus, (int)time * Main.Singleton().GetNowLevelData(level).exmoney*1, "x" + newStars + ",x" + Main.Singleton().GetNowLevelData(level).money, "x" + (int)time + ",x" + Main.Singleton().GetNowLevelData(level).exmoney*1, NodeCalculate.GetInstance.currnum * 800);
         uiCtrl.SetGoodInfo(NodeCalculate.GetInstance.currnum * 800, "x" + NodeCalculate.GetInstance.currnum.ToString() + ",x800");
         RewordText.text = (NodeCalculate.GetInstance.currnum*800).ToString();
         RewordText.gameObject.SetActive(true);

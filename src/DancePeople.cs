@@ -120,11 +120,11 @@ public class DancePeople : MonoBehaviour
 
             transform.forward = walkPoints[nowPoint].position - transform.position;
 
-            var desitionRot = new Vector3(0, transform.eulerAngles.y, 0f);
+            var destinationRot = new Vector3(0, transform.eulerAngles.y, 0f);
 
             transform.rotation = rot;
 
-            transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(desitionRot), 300 * Time.deltaTime);
+            transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.Euler(destinationRot), 300 * Time.deltaTime);
 
             transform.Translate(new Vector3(0, 0, tranlateSpeed) * Time.deltaTime);
 

@@ -193,15 +193,15 @@ public class Garage : SDKComponent
     }
 
     /// <summary>
-    /// Sound plays only when bol is true, so default selections made while lists are rebuilt stay
+    /// Sound plays only when isSound is true, so default selections made while lists are rebuilt stay
     /// silent.
     /// </summary>
-    public void ChangeColor(ItemBuyButton item, bool bol = false)
+    public void ChangeColor(ItemBuyButton item, bool isSound = false)
     {
         GetNowCar().nowpaint = item.data;
         NotificationCenter.DefaultCenter.PostNotification(this, "FreashPartyBusSurface");
 
-        if (bol)
+        if (isSound)
         {
             DarkTonic.MasterAudio.MasterAudio.PlaySound("Paint");
         }
@@ -215,12 +215,12 @@ public class Garage : SDKComponent
     }
 
 
-    public void ChangeWheel(ItemBuyButton item, bool bol = false)
+    public void ChangeWheel(ItemBuyButton item, bool isSound = false)
     {
         GetNowCar().nowwheel = item.data;
         NotificationCenter.DefaultCenter.PostNotification(this, "FreashPartyBusSurface");
 
-        if (bol)
+        if (isSound)
         {
             DarkTonic.MasterAudio.MasterAudio.PlaySound("WheelUpdate");
         }
@@ -301,17 +301,17 @@ public class Garage : SDKComponent
         upgradeNeedMoney.text = string.Empty + GetNowCar().upDateMoney;
         // The level cap is 5. With speed 100, speedAdd 4 and level 2, the bar shows 108 out of
         // 120.
-        float maxisp = GetNowCar().speed + GetNowCar().speedAdd * 5f;
-        float nowisp = GetNowCar().speed + GetNowCar().speedAdd * GetNowCar().nowLevel;
+        float maxSpeed = GetNowCar().speed + GetNowCar().speedAdd * 5f;
+        float nowSpeed = GetNowCar().speed + GetNowCar().speedAdd * GetNowCar().nowLevel;
 
-        speedInfo.Init(maxSpeedValue, maxisp);
-        speedInfo.FreshInfo(nowisp, false);
+        speedInfo.Init(maxSpeedValue, maxSpeed);
+        speedInfo.FreshInfo(nowSpeed, false);
 
-        float maxhandl = GetNowCar().handl + GetNowCar().handlAdd * 5;
-        float nowhandl = GetNowCar().handl + GetNowCar().handlAdd * GetNowCar().nowLevel;
+        float maxHandling = GetNowCar().handl + GetNowCar().handlAdd * 5;
+        float nowHandling = GetNowCar().handl + GetNowCar().handlAdd * GetNowCar().nowLevel;
 
-        handingInfo.Init(maxHandingValue, maxhandl);
-        handingInfo.FreshInfo(nowhandl, false);
+        handingInfo.Init(maxHandingValue, maxHandling);
+        handingInfo.FreshInfo(nowHandling, false);
 
 
         // At level 5 the upgrade button is hidden. The upgrade handlers also check for a level
