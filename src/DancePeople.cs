@@ -230,8 +230,7 @@ public class DancePeople : MonoBehaviour
 
     public Vector3 GetGroundPosition(Vector3 sourcePosition)
     {
-        // Casting the LayerMask to int passes its bitmask.
-        return sourcePosition.GetGroundPosition(groundDetectOffset, (int)groundLayer);
+        return sourcePosition.GetGroundPosition(groundDetectOffset, groundLayer);
     }
 
     public bool isGetOn = true;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using DG.Tweening;
+using GameDataEditor;
 
 /// <summary>
 /// The garage screen. Start stores the single instance in the static garage field, which item
@@ -66,7 +67,7 @@ public class Garage : SDKComponent
         for (int i = 0; i < keys.Count; i++)
         {
             GameDataEditor.GDECarData data;
-            var temp = GameDataEditor.DictionaryExtensions.TryGetCustom(GameDataEditor.GDEDataManager.DataDictionary, keys[i], out data);
+            GDEDataManager.DataDictionary.TryGetCustom(keys[i], out data);
             cars.Add(data);
         }
 
@@ -75,7 +76,7 @@ public class Garage : SDKComponent
         for (int i = 0; i < cars.Count; i++)
         {
 
-            var temp = (GameObject)Instantiate((UnityEngine.Object)Resources.Load("ShowBus/" + cars[i].toshow));
+            var temp = (GameObject)Instantiate(Resources.Load("ShowBus/" + cars[i].toshow));
             temp.transform.SetParent(busSpace, false);
             carShows.Add(temp);
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using GameDataEditor;
 
 
 /// <summary>
@@ -141,7 +142,7 @@ public class ItemBuyButton : MonoBehaviour
 
             // data is replaced with the entry looked up by the same Key in the game data; the logs
             // compare the values before and after.
-            var item2 = GameDataEditor.DictionaryExtensions.TryGetCustom(Main.Singleton().GetGameData(), data.Key, out data);
+            Main.Singleton().GetGameData().TryGetCustom(data.Key, out data);
 
             Debug.Log(data.Key + "->当前颜色数值:" + data.paintcolor.GetColor255());
             Debug.Log(data.Key + "->资源路径:" + data.resouce);
