@@ -17,7 +17,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void G1_OpenShowsTheSavedCarsPage()
+    public void OpenShowsTheSavedCarsPage()
     {
         var garage = Open();
         Assert.True(garage.carShows[0].activeSelf);
@@ -32,7 +32,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void G1_SavedCarIsSelectedAndAnUnknownKeyLeavesCar0()
+    public void SavedCarIsSelectedAndAnUnknownKeyLeavesCar0()
     {
         User.nowcar = "Bus2";
         Assert.Equal(1, Open().nowCar);
@@ -42,7 +42,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void G2_BrowsingClampsAtBothEndsAndFollowsCarClicks()
+    public void BrowsingClampsAtBothEndsAndFollowsCarClicks()
     {
         var garage = Open();
         garage.OnLeft();
@@ -57,7 +57,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void G3_CoinsBuyALockedCar()
+    public void CoinsBuyALockedCar()
     {
         var garage = Open();
         User.money = 1500;
@@ -101,7 +101,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void G4_BillingAnswersUnpaidUntilATestPaysThenUnlocksOrFullyUpgrades()
+    public void BillingAnswersUnpaidUntilATestPaysThenUnlocksOrFullyUpgrades()
     {
         var garage = Open();
         garage.OnFullUpdate();
@@ -121,7 +121,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void G5_CoinsUpgradeTheCarUpToLevel5()
+    public void CoinsUpgradeTheCarUpToLevel5()
     {
         var garage = Open();
         garage.OnClickUpdate();
@@ -137,7 +137,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void G6_ARewardAdUpgradesOneLevel()
+    public void ARewardAdUpgradesOneLevel()
     {
         var garage = Open();
         garage.upgradeReward.OnClick();
@@ -146,7 +146,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void G7_PaintsAreBoughtWatchedForAndApplied()
+    public void PaintsAreBoughtWatchedForAndApplied()
     {
         var garage = Open();
         garage.PaintClick();
@@ -172,7 +172,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void G8_WheelsAreWatchedForAndApplied()
+    public void WheelsAreWatchedForAndApplied()
     {
         var garage = Open();
         garage.WheelClick();
@@ -187,7 +187,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void G9_TabsSwitchAndLockedCarsIgnoreTheirTabsAndPlay()
+    public void TabsSwitchAndLockedCarsIgnoreTheirTabsAndPlay()
     {
         var garage = Open();
         var upgrade = Object.FindObjectsOfType<ChangeImage>(true)[3];
@@ -207,7 +207,7 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void G10_PlayOpensTheLevelSelectOrEntersFreeMode()
+    public void PlayOpensTheLevelSelectOrEntersFreeMode()
     {
         var garage = Open();
         var levelObject = TestWindow.test.levelObjects[0];
@@ -229,14 +229,14 @@ public class GarageTests : GameTest
     }
 
     [Fact]
-    public void G11_BackLeavesForTheCoverWhenNoWindowIsOpen()
+    public void BackLeavesForTheCoverWhenNoWindowIsOpen()
     {
         Open().OnBack();
         Assert.Equal("Cover", Application.loadedLevelName);
     }
 
     [Fact]
-    public void G12_CoinsAreCreditedAndTheBuyButtonsShakeBackToScale1()
+    public void CoinsAreCreditedAndTheBuyButtonsShakeBackToScale1()
     {
         var garage = Open();
         garage.gainCoins(100);

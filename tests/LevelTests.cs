@@ -28,7 +28,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I1_StartLoadsTheLevelAndTheCar()
+    public void StartLoadsTheLevelAndTheCar()
     {
         int ads = SDKManager.Instance().interstitials;
         var rule = Play();
@@ -49,7 +49,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I2_TimeOutFiresOnceAndThePauseOfTheCountdownHolds()
+    public void TimeOutFiresOnceAndThePauseOfTheCountdownHolds()
     {
         var rule = Play();
         rule.userCar.transform.position = new Vector3(1, 0, 2);
@@ -69,7 +69,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I3_BestTimeStarsHideAsTimePassesEachThreshold()
+    public void BestTimeStarsHideAsTimePassesEachThreshold()
     {
         var rule = Play();
         Assert.Equal("01:00", rule.uiCtrl.bestTime.text);
@@ -88,7 +88,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I4_FreeModeBuildsItsLevelOnceThenRestoresTheStoredPose()
+    public void FreeModeBuildsItsLevelOnceThenRestoresTheStoredPose()
     {
         Main.Singleton().GetNowLevelData(2).isunlcok = true;
         ModeInfo.GetSingleton().SetFreeMode(true);
@@ -114,7 +114,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I5_KeyAPlaysTheNextTrackStopsAfterTheLastAndRestarts()
+    public void KeyAPlaysTheNextTrackStopsAfterTheLastAndRestarts()
     {
         Play();
         Host.Press(KeyCode.A);
@@ -130,7 +130,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I6_CameraNextChangeCyclesFadesAndHidesTheBusInfo()
+    public void CameraNextChangeCyclesFadesAndHidesTheBusInfo()
     {
         var rule = Play();
         rule.CameraNextChange();
@@ -150,7 +150,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I6_CameraButtonsBackViewsAndTheGetOnBusView()
+    public void CameraButtonsBackViewsAndTheGetOnBusView()
     {
         var rule = Play();
         var back = rule.uiCtrl.cameraButtons[3];
@@ -173,7 +173,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I7_TheArrowPointsAtTheNearestTargetAndFallsBackToTheMainTarget()
+    public void TheArrowPointsAtTheNearestTargetAndFallsBackToTheMainTarget()
     {
         var rule = Play();
         Run(1);
@@ -189,7 +189,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I8_ACrashFixesTheCameraThenOpensTheFailPanel()
+    public void ACrashFixesTheCameraThenOpensTheFailPanel()
     {
         var rule = Play();
         rule.CarDead();
@@ -204,7 +204,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I9_ReachingTheFinalPointWinsPaysAndUnlocksTheNextLevel()
+    public void ReachingTheFinalPointWinsPaysAndUnlocksTheNextLevel()
     {
         var rule = Play();
         Drive(rule, 20);
@@ -247,7 +247,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I10_TheExtraRewardPaysTheTimeAndGoodsPartAgain()
+    public void TheExtraRewardPaysTheTimeAndGoodsPartAgain()
     {
         var rule = Win(45.7f);
         var button = new GameObject("RewardButton");
@@ -260,7 +260,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I11_PauseFreezesTheGameAndShowsAnAd()
+    public void PauseFreezesTheGameAndShowsAnAd()
     {
         var rule = Play();
         int ads = SDKManager.Instance().interstitials;
@@ -278,7 +278,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I12_InGameMissionStarsOpenAndClose()
+    public void InGameMissionStarsOpenAndClose()
     {
         var rule = Play();
         rule.CompleteInGameMission(1);
@@ -290,7 +290,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I13_LeavingGoesThroughLoadingAndNextLevelTakesThreeWays()
+    public void LeavingGoesThroughLoadingAndNextLevelTakesThreeWays()
     {
         var rule = Play();
         Time.timeScale = 0;
@@ -323,7 +323,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void I14_TheCarControllerIsToggledAfterTheDelay()
+    public void TheCarControllerIsToggledAfterTheDelay()
     {
         var rule = Play();
         rule.ToggleUserCarEnable(false);

@@ -5,7 +5,7 @@ using Xunit;
 public class HelpTests : GameTest
 {
     [Fact]
-    public void H1_TheHelpPanelShowsOnEnableAndLeaves()
+    public void TheHelpPanelShowsOnEnableAndLeaves()
     {
         Load("Cover");
         var help = Object.FindObjectsOfType<HelpCtrl>(true)[0];
@@ -53,7 +53,7 @@ public class PassengerTests : GameTest
     }
 
     [Fact]
-    public void D1_GetOnModePassesEveryPointAndLeaves()
+    public void GetOnModePassesEveryPointAndLeaves()
     {
         var people = Passenger();
         people.WalkToTarget(Points());
@@ -65,7 +65,7 @@ public class PassengerTests : GameTest
     }
 
     [Fact]
-    public void D1_OtherwiseItSettlesOnTheLastPointAndStands()
+    public void OtherwiseItSettlesOnTheLastPointAndStands()
     {
         var people = Passenger();
         people.isGetOn = false;
@@ -84,7 +84,7 @@ public class PassengerTests : GameTest
     }
 
     [Fact]
-    public void D2_WalkingForwardEasesDownToTheGroundUntilRecovered()
+    public void WalkingForwardEasesDownToTheGroundUntilRecovered()
     {
         var people = Passenger();
         people.WalkToForward();
@@ -99,7 +99,7 @@ public class PassengerTests : GameTest
     }
 
     [Fact]
-    public void D3_HandUpAndByeSayARandomLine()
+    public void HandUpAndByeSayARandomLine()
     {
         var people = Passenger();
         people.helloAudio = new[] { "Hello" };
